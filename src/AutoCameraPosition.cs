@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class AutoCameraPosition : MonoBehaviour {
+
+	public List<GameObject> _cameraTargets;
+
+	public Vector3 _targetposition;
+
+	private Vector3 velocity;
+
+	// Use this for initialization
+	void Start () {
+
+		if(_cameraTargets.Count >= 1)
+		{
+			_targetposition = _cameraTargets[0].transform.position;
+		}
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		CulCenter();
+
+		// Smooth time 0.6 s with max speed 1, so the camera trails the tops rather than snapping
+		// to them.
+		transform.position = Vector3.SmoothDamp(transform.position, _targetposition, ref velocity, 0.6f, 1);
+	}
+
+	private void CulCenter()
+	{
+		for(int i = 0; i < _cameraTargets.Count; i ++)
+		{
+			if(_cameraTargets[i] == null)
+			{
+				// Removing while iterating shifts the indices, so the loop stops and the rest of
+				// the list is handled next frame.
+				_cameraTargets.RemoveAt(i);
+				return;
+			}
+			// Each step moves halfway toward the next target, so later list entries pull harder:
+			// with targets A then B the result is a quarter A-ish start, half B.
+			_targetposition = Vector3.Lerp(_targetposition, _cameraTargets[i].transform.position, 0.5f);
+		}
+	}
+}

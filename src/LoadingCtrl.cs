@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class LoadingCtrl : MonoBehaviour {
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
