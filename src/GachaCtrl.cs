@@ -157,7 +157,7 @@ public class GachaCtrl : MonoBehaviour
         //UIに当選したパーツの名前を表示させる
         //プラス値の表示を追加(正の整数だったら前に+を付け、0なら表示しない）
         _gachaResultCanvas.transform.Find("Result").GetComponent<Text>().text =
-            gettedParts.GetComponent<PartsStats>()._name + ES2.Load<int>(getPartsID + "_Plus").ToString("+#;-#;");
+            gettedParts.GetComponent<PartsStats>()._name + ES2.Load<int>(getPartsID + "_Plus").ToString("+#;-#;''");
 
         //ガチャ代によってボタンの制限をかける
         CheckGachaButtonEnable();

@@ -157,7 +157,8 @@ namespace Welletec.Singleton
 			T inst = null;
 
 			//コンストラクタをすべて取得する。
-			System.Reflection.ConstructorInfo[] ctors =  typeof(T).GetConstructors();
+			System.Reflection.ConstructorInfo[] ctors =  typeof(T).GetConstructors(
+				System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
 
 			//コンストラクタ()を探す
 			System.Reflection.ConstructorInfo ctor
@@ -165,8 +166,6 @@ namespace Welletec.Singleton
 			// デフォルトコンストラクタ無し時エラー
 			if( ctor == null )
 			{
-				// GetConstructors returns public constructors only, so a type whose parameterless
-				// constructor is protected reaches this throw.
 				throw new System.Exception("Non-public ctor() not found! in " + typeof(T));
 			}
 			inst = ctor.Invoke(null) as T;
