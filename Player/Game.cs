@@ -69,6 +69,11 @@ public class Game
                 Screen.SetResolution(int.Parse(args[0]), int.Parse(args[1]), true);
                 return;
             case "mouse":
+                if (!new[] { "down", "move", "up" }.Contains(args[0]))
+                {
+                    Console.WriteLine("error: mouse takes down, move or up");
+                    return;
+                }
                 bool pressed = args[0] == "down" || (args[0] == "move" && Input.GetMouseButton(0));
                 Input.Set(pressed, Number(args[1]), Number(args[2]));
                 Frames(1);

@@ -576,8 +576,9 @@ namespace UnityEngine
 
         public static void Save()
         {
+            Dictionary<string, int> values = Values();
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(_path, Values().Select(p => p.Key + "\t" + p.Value));
+            File.WriteAllLines(_path, values.Select(p => p.Key + "\t" + p.Value));
         }
     }
 

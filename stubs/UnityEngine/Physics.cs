@@ -53,8 +53,8 @@ namespace UnityEngine
             float b = Vector3.Dot(o, ray.direction);
             float c = Vector3.Dot(o, o) - radius * radius;
             float d = b * b - c;
-            distance = -b - Mathf.Sqrt(Mathf.Max(d, 0f));
-            return d >= 0 && -b + Mathf.Sqrt(d) >= 0 && (distance = Mathf.Max(distance, 0f)) >= 0;
+            distance = Mathf.Max(-b - Mathf.Sqrt(Mathf.Max(d, 0f)), 0f);
+            return d >= 0 && -b + Mathf.Sqrt(d) >= 0;
         }
     }
 
