@@ -41,7 +41,7 @@ public class Game
         List<string> words = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToList();
         try
         {
-            Run(words[0], words.Skip(1).ToList(), line);
+            Run(words[0], words.Skip(1).ToList());
         }
         catch (Exception e) when (e is FormatException || e is ArgumentOutOfRangeException)
         {
@@ -49,7 +49,7 @@ public class Game
         }
     }
 
-    void Run(string command, List<string> args, string line)
+    void Run(string command, List<string> args)
     {
         switch (command)
         {
@@ -98,7 +98,7 @@ public class Game
         else if (command == "type")
         {
             InputField field = target.GetComponent<InputField>();
-            string text = line.Substring(line.IndexOf(args[0], "type".Length) + args[0].Length).Trim();
+            string text = string.Join(" ", args.Skip(1));
             field.text = text;
             field.onEndEdit.Invoke(text);
             Frames(1);

@@ -249,7 +249,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message by name to one component, as Unity does; an exception is logged.</summary>
-        public static bool Send(Component c, string method, params object[] args)
+        internal static bool Send(Component c, string method, params object[] args)
         {
             MethodInfo m;
             if (!_methods.TryGetValue((c.GetType(), method), out m))
