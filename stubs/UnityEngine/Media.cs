@@ -26,7 +26,6 @@ namespace UnityEngine
         public bool mute;
         public bool loop;
         public float pitch = 1f;
-        public float volume = 1f;
         public float time;
         bool _playing;
         bool _paused;
@@ -47,12 +46,6 @@ namespace UnityEngine
         public void UnPause()
         {
             _paused = false;
-        }
-
-        public void Stop()
-        {
-            _playing = false;
-            time = 0f;
         }
 
         public void PlayOneShot(AudioClip clip)
