@@ -39,9 +39,8 @@ public class AutoCameraPosition : MonoBehaviour {
 				_cameraTargets.RemoveAt(i);
 				return;
 			}
-			// Each step moves halfway toward the next target, so later list entries pull harder:
-			// with targets A then B the result is a quarter A-ish start, half B.
-			_targetposition = Vector3.Lerp(_targetposition, _cameraTargets[i].transform.position, 0.5f);
+			// A running mean: after the last step the target is the centre of all the tops.
+			_targetposition = Vector3.Lerp(_targetposition, _cameraTargets[i].transform.position, 1f / (i + 1));
 		}
 	}
 }

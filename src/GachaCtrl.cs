@@ -90,8 +90,8 @@ public class GachaCtrl : MonoBehaviour
 
     public void SelectGachaItem()
     {
-        // A new result canvas is made per draw. Its close button removes the spawned parts but not
-        // the canvas itself.
+        // A new result canvas is made per draw. Its close button removes the spawned parts, and its
+        // Destroyer the canvas itself.
         _gachaResultCanvas = Instantiate(_resultCanvasPrefab);
         GameObject gettedParts = null;
         switch (_gachaType)

@@ -437,9 +437,7 @@ public class GameCtrl : MonoBehaviour {
 			getCurrentBattlePoint = ES2.Load<long>(DataKey.LONG_CURRENT_BUTTLEPOINT);
 		}
 
-		// Clamped to 0..10000000000 through float, so large totals lose precision in the low
-		// digits.
-		long CurrentBattlePoint = (long)Mathf.Clamp(getCurrentBattlePoint + TotalScore,0f,10000000000f);
+		long CurrentBattlePoint = System.Math.Clamp(getCurrentBattlePoint + TotalScore, 0L, 10000000000L);
 		ES2.Save<long>(CurrentBattlePoint, DataKey.LONG_CURRENT_BUTTLEPOINT);
 		_resultCanvas.transform.Find("Panel/CurrentBattlePoint").GetComponent<Text>().text = CurrentBattlePoint.ToString("N0");
 	
@@ -451,7 +449,7 @@ public class GameCtrl : MonoBehaviour {
 		}
 
 		// Reuses TotalScore as the new all-time sum after the result screen text was set.
-		TotalScore = (long)Mathf.Clamp(getAllPoint + TotalScore,0f,10000000000f);
+		TotalScore = System.Math.Clamp(getAllPoint + TotalScore, 0L, 10000000000L);
 		ES2.Save<long>(TotalScore, DataKey.LONG_ALL_BATTLEPOINT);
 		//===========================//
 

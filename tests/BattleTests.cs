@@ -125,7 +125,7 @@ public class BattleTests
     [Fact]
     public void VictoryScoresAndSavesPointsAndRecordsForTheNextRun()
     {
-        using (Play p = new Play())
+        using (Play p = new Play("CurrentBattlePoint\t123456789", "AllBattlePoint\t987654321"))
         {
             Launch(p, 0);
             p.Do("touch #Unit/Player Stage 0.5");
@@ -138,12 +138,13 @@ public class BattleTests
             Assert.Equal("150", Play.Text("ResultCanvas(Clone)/Panel/EnemyBonus"));
             Assert.NotNull(Play.Find("ResultCanvas(Clone)/VICTORY(Clone)"));
             Assert.Null(Play.Find("Canvas_UI"));
-            Assert.Equal(total.ToString(), p.Saved(DataKey.LONG_CURRENT_BUTTLEPOINT));
-            Assert.Equal(total.ToString(), p.Saved(DataKey.LONG_ALL_BATTLEPOINT));
+            Assert.Equal((123456789 + total).ToString("N0"), Play.Text("ResultCanvas(Clone)/Panel/CurrentBattlePoint"));
+            Assert.Equal((123456789 + total).ToString(), p.Saved(DataKey.LONG_CURRENT_BUTTLEPOINT));
+            Assert.Equal((987654321 + total).ToString(), p.Saved(DataKey.LONG_ALL_BATTLEPOINT));
             Assert.Equal(new[] { "1", "1", "1" }, new[] { p.Saved(DataKey.INT_RECORD_WIN), p.Saved(DataKey.INT_Record_RINGOUT), p.Saved(DataKey.INT_RECORD_BATTLE_NUM) });
             p.Start();
             p.Do("load GachaScene");
-            Assert.Equal(total.ToString("n0"), Play.Text("Canvas_UI/PointText"));
+            Assert.Equal((123456789 + total).ToString("n0"), Play.Text("Canvas_UI/PointText"));
         }
     }
 
