@@ -301,7 +301,7 @@ public class Game
         }
         if (cam != null)
         {
-            seen.Add("camera rect " + cam.rect + (cam.orthographic ? " orthographic" : ""));
+            seen.Add("camera rect " + cam.rect + (cam.orthographic ? " orthographic" : "") + " at " + g.transform.position);
         }
         if (audio != null && audio.clip != null && audio.isPlaying)
         {
