@@ -21,14 +21,14 @@ public class AutoCameraPosition : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		CulCenter();
+		CalcCenter();
 
 		// Smooth time 0.6 s with max speed 1, so the camera trails the tops rather than snapping
 		// to them.
 		transform.position = Vector3.SmoothDamp(transform.position, _targetposition, ref velocity, 0.6f, 1);
 	}
 
-	private void CulCenter()
+	private void CalcCenter()
 	{
 		for(int i = 0; i < _cameraTargets.Count; i ++)
 		{

@@ -13,7 +13,7 @@ public class DataKey : MonoBehaviour
     public static string EQUIP_PARTS_NAME_SHAFT = "EquipShaft";
 
     //所持している戦闘値
-    public static string LONG_CURRENT_BUTTLEPOINT = "CurrentBattlePoint";
+    public static string LONG_CURRENT_BATTLEPOINT = "CurrentBattlePoint";
     //現在までに獲得した戦闘値
     public static string LONG_ALL_BATTLEPOINT = "AllBattlePoint";
    
@@ -23,7 +23,7 @@ public class DataKey : MonoBehaviour
     public static string INT_RECORD_LOSE = "RecordLose";
     public static string INT_RECORD_DRAW = "RecordDraw";
     public static string INT_RECORD_STAMINA_KO = "RecordStaminaKO";
-    public static string INT_Record_RINGOUT = "RecordRingout";
+    public static string INT_RECORD_RINGOUT = "RecordRingout";
    
     //戦闘アド用カウンタ
     public static string INT_INTERSTITIAL_COUNT = "InterstitialCount";
@@ -32,5 +32,5 @@ public class DataKey : MonoBehaviour
     public static string INT_REVIEW_COUNT = "ReviewCount";
 
     //Bool
-    public static string Bool_IS_SOUND_ON = "IsSoundOn";
+    public static string BOOL_IS_SOUND_ON = "IsSoundOn";
 }

@@ -34,9 +34,9 @@ public class GachaCtrl : MonoBehaviour
         // The "n0" format gives thousand separators and no decimals, for example 12345 becomes
         // 12,345.
         _gachaCostText.text = _gachaCost.ToString("n0");
-        if (ES2.Exists(DataKey.LONG_CURRENT_BUTTLEPOINT))
+        if (ES2.Exists(DataKey.LONG_CURRENT_BATTLEPOINT))
         {
-            _currentBattlePoint = ES2.Load<long>(DataKey.LONG_CURRENT_BUTTLEPOINT);
+            _currentBattlePoint = ES2.Load<long>(DataKey.LONG_CURRENT_BATTLEPOINT);
         }
         else
         {
@@ -149,7 +149,7 @@ public class GachaCtrl : MonoBehaviour
         //所持している戦闘ポイントからガチャ代金を引く
         _currentBattlePoint -= _gachaCost;
         //ガチャ代金を引いた後の戦闘ポイントをデータに保存する
-        ES2.Save(_currentBattlePoint, DataKey.LONG_CURRENT_BUTTLEPOINT);
+        ES2.Save(_currentBattlePoint, DataKey.LONG_CURRENT_BATTLEPOINT);
 
         //当選したパーツのデータ更新
         ES2.Save(true, gettedParts.GetComponent<PartsStats>()._partsID);

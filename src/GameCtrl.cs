@@ -370,12 +370,12 @@ public class GameCtrl : MonoBehaviour {
 					else
 					{
 						int battleRingOutNum = 1;
-						if(ES2.Exists(DataKey.INT_Record_RINGOUT))
+						if(ES2.Exists(DataKey.INT_RECORD_RINGOUT))
 						{
-							battleRingOutNum = Mathf.Clamp(ES2.Load<int>(DataKey.INT_Record_RINGOUT) + 1, 0 , 999999999);
+							battleRingOutNum = Mathf.Clamp(ES2.Load<int>(DataKey.INT_RECORD_RINGOUT) + 1, 0 , 999999999);
 						}
 
-						ES2.Save<int>(battleRingOutNum, DataKey.INT_Record_RINGOUT);
+						ES2.Save<int>(battleRingOutNum, DataKey.INT_RECORD_RINGOUT);
 					}
 				
 				Welletec8CoreModel.ShowReview (1, false);
@@ -432,13 +432,13 @@ public class GameCtrl : MonoBehaviour {
 
 		//getCurrentBattlePoint
         long getCurrentBattlePoint = 0;
-		if(ES2.Exists(DataKey.LONG_CURRENT_BUTTLEPOINT))
+		if(ES2.Exists(DataKey.LONG_CURRENT_BATTLEPOINT))
 		{
-			getCurrentBattlePoint = ES2.Load<long>(DataKey.LONG_CURRENT_BUTTLEPOINT);
+			getCurrentBattlePoint = ES2.Load<long>(DataKey.LONG_CURRENT_BATTLEPOINT);
 		}
 
 		long CurrentBattlePoint = System.Math.Clamp(getCurrentBattlePoint + TotalScore, 0L, 10000000000L);
-		ES2.Save<long>(CurrentBattlePoint, DataKey.LONG_CURRENT_BUTTLEPOINT);
+		ES2.Save<long>(CurrentBattlePoint, DataKey.LONG_CURRENT_BATTLEPOINT);
 		_resultCanvas.transform.Find("Panel/CurrentBattlePoint").GetComponent<Text>().text = CurrentBattlePoint.ToString("N0");
 	
 		//getAllTimeBatlePoint

@@ -21,7 +21,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
     private float _longTapTime = 1.5f;
     private float _longTapCount;
     //長押し成功
-    private bool _longTapConplete;
+    private bool _longTapComplete;
 
 	/// <summary>
 	/// Sets the thumbnail, shows the plus badge only when the plus value is above zero, and syncs
@@ -60,7 +60,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
     public void OnPointerExit(PointerEventData eventData)
     {
         _isLongTapStart = false;
-        _longTapConplete = false;
+        _longTapComplete = false;
         Debug.Log("アイコンから指が離れた");
     }
 
@@ -76,10 +76,10 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
             _longTapCount += Time.deltaTime;
             Debug.Log("長押し中");
             //長押し成功確認
-            if (_longTapCount >= _longTapTime && !_longTapConplete)
+            if (_longTapCount >= _longTapTime && !_longTapComplete)
             {
                 Debug.Log("長押し完了");
-                _longTapConplete = true;
+                _longTapComplete = true;
                 // The panel is looked up by name under "Canvas_UI", so renaming either object in
                 // the scene breaks the long press.
                 var detail = GameObject.Find("Canvas_UI").transform.Find("DetailPanel").gameObject;
@@ -121,7 +121,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
         // newly equipped one stays lit.
         transform.parent.BroadcastMessage("CheckPartsButton");
         _isLongTapStart = false;
-        _longTapConplete = false;
+        _longTapComplete = false;
     }
     
     //タップしたパーツを探す

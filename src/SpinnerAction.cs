@@ -164,8 +164,8 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
                 // Tilts the pivot 80% of the way toward the contact normal each step.
                 _spinnerPivot.rotation = Quaternion.Lerp(_spinnerPivot.rotation, _targetRotation, 0.8f);
 
-                CulMoveDistance();
-                CulStaminaRatio();
+                CalcMoveDistance();
+                CalcStaminaRatio();
             }
 
             // Trail and sound are on only during stage contact; any other contact switches them
@@ -273,7 +273,7 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
         }
     }
 
-    private void CulStaminaRatio()
+    private void CalcStaminaRatio()
     {
         if (_isPlayerSpinner && _myGameCtrl != null)
         {
@@ -281,7 +281,7 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
         }
     }
 
-    private void CulMoveDistance()
+    private void CalcMoveDistance()
     {
         if (_isPlayerSpinner && _myGameCtrl != null)
         {

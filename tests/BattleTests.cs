@@ -98,7 +98,7 @@ public class BattleTests
             Assert.Equal(2f, Time.timeScale);
             p.Do("exit #Unit/Enemy", "wait 1");
             Assert.Equal("1", p.Saved(DataKey.INT_RECORD_STAMINA_KO));
-            Assert.Null(p.Saved(DataKey.INT_Record_RINGOUT));
+            Assert.Null(p.Saved(DataKey.INT_RECORD_RINGOUT));
         }
     }
 
@@ -139,9 +139,9 @@ public class BattleTests
             Assert.NotNull(Play.Find("ResultCanvas(Clone)/VICTORY(Clone)"));
             Assert.Null(Play.Find("Canvas_UI"));
             Assert.Equal((123456789 + total).ToString("N0"), Play.Text("ResultCanvas(Clone)/Panel/CurrentBattlePoint"));
-            Assert.Equal((123456789 + total).ToString(), p.Saved(DataKey.LONG_CURRENT_BUTTLEPOINT));
+            Assert.Equal((123456789 + total).ToString(), p.Saved(DataKey.LONG_CURRENT_BATTLEPOINT));
             Assert.Equal((987654321 + total).ToString(), p.Saved(DataKey.LONG_ALL_BATTLEPOINT));
-            Assert.Equal(new[] { "1", "1", "1" }, new[] { p.Saved(DataKey.INT_RECORD_WIN), p.Saved(DataKey.INT_Record_RINGOUT), p.Saved(DataKey.INT_RECORD_BATTLE_NUM) });
+            Assert.Equal(new[] { "1", "1", "1" }, new[] { p.Saved(DataKey.INT_RECORD_WIN), p.Saved(DataKey.INT_RECORD_RINGOUT), p.Saved(DataKey.INT_RECORD_BATTLE_NUM) });
             p.Start();
             p.Do("load GachaScene");
             Assert.Equal((123456789 + total).ToString("n0"), Play.Text("Canvas_UI/PointText"));

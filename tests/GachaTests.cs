@@ -33,7 +33,7 @@ public class GachaTests
             Transform drawn = Play.Find("BodyPosition").transform.Cast<Transform>().Single();
             PartsStats part = drawn.GetComponent<PartsStats>();
             Assert.Equal(part._name, Play.Text("GachaResultCanvas(Clone)/Result"));
-            Assert.Equal(new[] { "True", "0", "100" }, new[] { p.Saved(part._partsID), p.Saved(part._partsID + "_Plus"), p.Saved(DataKey.LONG_CURRENT_BUTTLEPOINT) });
+            Assert.Equal(new[] { "True", "0", "100" }, new[] { p.Saved(part._partsID), p.Saved(part._partsID + "_Plus"), p.Saved(DataKey.LONG_CURRENT_BATTLEPOINT) });
             Assert.Equal("100", Play.Text("Canvas_UI/PointText"));
             Assert.False(Play.Find("GachaButton").GetComponent<UnityEngine.UI.Button>().interactable);
             Assert.Null(Play.Find("Guard"));

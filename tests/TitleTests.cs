@@ -31,11 +31,11 @@ public class TitleTests
     {
         using (Play p = new Play())
         {
-            Assert.Equal("True", p.Saved(DataKey.Bool_IS_SOUND_ON));
+            Assert.Equal("True", p.Saved(DataKey.BOOL_IS_SOUND_ON));
             Assert.Equal(0f, Volume());
             p.Do("click SoundToggle");
             Assert.Equal(-80f, Volume());
-            Assert.Equal("False", p.Saved(DataKey.Bool_IS_SOUND_ON));
+            Assert.Equal("False", p.Saved(DataKey.BOOL_IS_SOUND_ON));
             p.Start();
             Assert.False(Play.Find("SoundToggle").GetComponent<Toggle>().isOn);
             Assert.Equal(-80f, Volume());
