@@ -7,17 +7,15 @@ public class AdvertiseButtonManager : MonoBehaviour
 
     public void clickRankingButton()
     {
-        string url = string.Empty;
         // Same page as clickSytalorButton; OpenURL hands it to the system browser.
-        url = "http://www.publisher.example/library/?hot=1";
+        string url = "http://www.publisher.example/library/?hot=1";
 
         Application.OpenURL(url);
     }
 
     public void clickSytalorButton()
     {
-        string url = string.Empty;
-        url = "http://www.publisher.example/library/?hot=1";
+        string url = "http://www.publisher.example/library/?hot=1";
 
         Application.OpenURL(url);
     }
@@ -32,8 +30,7 @@ public class AdvertiseButtonManager : MonoBehaviour
 
     public void clickFacebookButton()
     {
-        string url = string.Empty;
-        url = "http://www.publisher.example/library/10629/";
+        string url = "http://www.publisher.example/library/10629/";
 
         // The Facebook and Twitter buttons send identical text and link, passing null as the last
         // argument.
@@ -46,8 +43,7 @@ public class AdvertiseButtonManager : MonoBehaviour
 
     public void clickTwitterButton()
     {
-        string url = string.Empty;
-        url = "http://www.publisher.example/library/10629/";
+        string url = "http://www.publisher.example/library/10629/";
 
         Welletec8CoreModel.ShareApplication("#激斗！陀螺竞技场# 你能战胜我吗？快来向我挑战吧！@示例工作室", url, null);
     }

@@ -11,7 +11,7 @@ public class CameraAspect : MonoBehaviour {
 		// アスペクト比変更用カメラ
 		Camera cam = this.gameObject.GetComponent<Camera>();
 		// 実装時の設定画面サイズに合わせる
-		float ratioSet = (float)_sizeH / (float)_sizeW;
+		float ratioSet = _sizeH / _sizeW;
 		// 端末の画面サイズ
 		float ratioScreen = (float)Screen.height / (float)Screen.width;
 		

@@ -40,7 +40,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
         }
         else
         {
-            _myInputField.text = ES2.Load<string>(DataKey.STRING_PLAYER_SPINNER_NAME).ToString();
+            _myInputField.text = ES2.Load<string>(DataKey.STRING_PLAYER_SPINNER_NAME);
         }
     }
 
@@ -160,7 +160,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                     savedPlus = ES2.Load<int>(_partsList._bumperList[i].GetComponent<PartsStats>()._partsID + "_Plus");
                     savedPlus = Mathf.Clamp(savedPlus, 0, 99);
                 }
-                partsButton.GetComponent<PartsButton>()._partsName = _partsList._bumperList[i].GetComponent<PartsStats>()._partsID.ToString();
+                partsButton.GetComponent<PartsButton>()._partsName = _partsList._bumperList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._bumperList[i].GetComponent<PartsStats>()._thumbnail;
                 partsButton.GetComponent<PartsButton>()._partsCategory = 0;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;
@@ -188,7 +188,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                     savedPlus = ES2.Load<int>(_partsList._bodyList[i].GetComponent<PartsStats>()._partsID + "_Plus");
                     savedPlus = Mathf.Clamp(savedPlus, 0, 99);
                 }
-                partsButton.GetComponent<PartsButton>()._partsName = _partsList._bodyList[i].GetComponent<PartsStats>()._partsID.ToString();
+                partsButton.GetComponent<PartsButton>()._partsName = _partsList._bodyList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._bodyList[i].GetComponent<PartsStats>()._thumbnail;
                 partsButton.GetComponent<PartsButton>()._partsCategory = 1;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;
@@ -215,7 +215,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                     savedPlus = ES2.Load<int>(_partsList._shaftList[i].GetComponent<PartsStats>()._partsID + "_Plus");
                     savedPlus = Mathf.Clamp(savedPlus, 0, 99);
                 }
-                partsButton.GetComponent<PartsButton>()._partsName = _partsList._shaftList[i].GetComponent<PartsStats>()._partsID.ToString();
+                partsButton.GetComponent<PartsButton>()._partsName = _partsList._shaftList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._shaftList[i].GetComponent<PartsStats>()._thumbnail;
                 partsButton.GetComponent<PartsButton>()._partsCategory = 2;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;

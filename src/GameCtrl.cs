@@ -218,7 +218,7 @@ public class GameCtrl : MonoBehaviour {
 
 	void SetEnemySpinner(GameObject enemySpinner)
 	{
-		var enemy = Instantiate(enemySpinner, transform.position, Quaternion.identity) as GameObject;
+		var enemy = Instantiate(enemySpinner, transform.position, Quaternion.identity);
 
 		var bumper = Instantiate(
 			enemy.GetComponent<EnemySetting>()._bumper,

@@ -6,8 +6,8 @@ public class SYTALORAppsWebView : MonoBehaviour {
 
 	void Start () {
 		//iPhoneとAndroidで解像度が違うので補正
-		float wd = (float)Screen.width / 640.0f;
-		float hd = (float)Screen.height / 1136.0f;
+		float wd = Screen.width / 640.0f;
+		float hd = Screen.height / 1136.0f;
 		// Takes the smaller ratio so the insets scale down; e.g. 720x1136 gives wd 1.125, hd 1.0,
 		// adjustment 1.0.
 		float adjustment = 0;

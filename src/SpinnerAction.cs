@@ -196,7 +196,7 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
             // The timer accumulates over contact with any unit and is reset only after a burst.
             _stayTime += Time.deltaTime;
 
-            GameObject hitFx = Instantiate(Resources.Load("Effect_HitFire"), col.contacts[0].point, Quaternion.identity) as GameObject;
+            Instantiate(Resources.Load("Effect_HitFire"), col.contacts[0].point, Quaternion.identity);
 
             // After 0.7 s of accumulated contact a burst hit lands at 1.5x power. Otherwise each
             // frame deals 2x power scaled by frame time.

@@ -127,10 +127,9 @@ namespace Welletec.Singleton
 		/// <returns></returns>
 		public static T CreateSingletonMono<T>() where T : MonoBehaviour, ISingleton
 		{
-			T inst = null;
 			// An instance already placed in the scene wins, and in that case OnSingletonInit is
 			// not called here.
-			inst = UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
+			T inst = UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 
 			if( inst == null )
 			{
@@ -154,8 +153,6 @@ namespace Welletec.Singleton
 		/// <returns></returns>
 		public static T CreateSingleton<T>() where T : class, ISingleton
 		{
-			T inst = null;
-
 			//コンストラクタをすべて取得する。
 			System.Reflection.ConstructorInfo[] ctors =  typeof(T).GetConstructors(
 				System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
@@ -168,7 +165,7 @@ namespace Welletec.Singleton
 			{
 				throw new System.Exception("Non-public ctor() not found! in " + typeof(T));
 			}
-			inst = ctor.Invoke(null) as T;
+			T inst = ctor.Invoke(null) as T;
 			inst.OnSingletonInit();
 
 			return inst;
