@@ -162,7 +162,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                 }
                 partsButton.GetComponent<PartsButton>()._partsName = _partsList._bumperList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._bumperList[i].GetComponent<PartsStats>()._thumbnail;
-                partsButton.GetComponent<PartsButton>()._partsCategory = 0;
+                partsButton.GetComponent<PartsButton>()._partsCategory = (int)partsCategory.bumper;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;
             }
         }
@@ -190,7 +190,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                 }
                 partsButton.GetComponent<PartsButton>()._partsName = _partsList._bodyList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._bodyList[i].GetComponent<PartsStats>()._thumbnail;
-                partsButton.GetComponent<PartsButton>()._partsCategory = 1;
+                partsButton.GetComponent<PartsButton>()._partsCategory = (int)partsCategory.body;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;
             }
         }
@@ -217,7 +217,7 @@ public class CustomizePartsCtrl : MonoBehaviour {
                 }
                 partsButton.GetComponent<PartsButton>()._partsName = _partsList._shaftList[i].GetComponent<PartsStats>()._partsID;
                 partsButton.GetComponent<PartsButton>()._partsThumbnail = _partsList._shaftList[i].GetComponent<PartsStats>()._thumbnail;
-                partsButton.GetComponent<PartsButton>()._partsCategory = 2;
+                partsButton.GetComponent<PartsButton>()._partsCategory = (int)partsCategory.shaft;
                 partsButton.GetComponent<PartsButton>()._plus = savedPlus;
             }
         }

@@ -97,7 +97,7 @@ public class GachaCtrl : MonoBehaviour
         switch (_gachaType)
         {
             //バンパー
-            case 0:
+            case (int)partsCategory.bumper:
                 // Choose returns a float index, which is cast back. The result list must not be
                 // empty.
                 gettedParts = _myGachaList._bumperList[(int)_myGachaList.Choose(_myGachaList._bumperList)]._parts;
@@ -107,13 +107,13 @@ public class GachaCtrl : MonoBehaviour
                 bumper.transform.localEulerAngles = Vector3.zero;
                 break;
             //ボディ
-            case 1:
+            case (int)partsCategory.body:
                 gettedParts = _myGachaList._bodyList[(int)_myGachaList.Choose(_myGachaList._bodyList)]._parts;
                 GameObject body = Instantiate(gettedParts, _partsPositions[1]);
                 body.transform.localEulerAngles = Vector3.zero;
                 break;
             //シャフト
-            case 2:
+            case (int)partsCategory.shaft:
                 gettedParts = _myGachaList._shaftList[(int)_myGachaList.Choose(_myGachaList._shaftList)]._parts;
                 GameObject shaft = Instantiate(gettedParts, _partsPositions[2]);
                 shaft.transform.localEulerAngles = Vector3.zero;

@@ -134,13 +134,13 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
         // gacha and CheckCurrentParts.
         switch(_partsCategory)
         {
-            case 0:
+            case (int)partsCategory.bumper:
                 selectedParts = manager._partsList._bumperList.Find(x => x.GetComponent<PartsStats>()._partsID == _partsName);
                 break;
-            case 1:
+            case (int)partsCategory.body:
                 selectedParts = manager._partsList._bodyList.Find(x => x.GetComponent<PartsStats>()._partsID == _partsName);
                 break;
-            case 2:
+            case (int)partsCategory.shaft:
                 selectedParts = manager._partsList._shaftList.Find(x => x.GetComponent<PartsStats>()._partsID == _partsName);
                 break;
         }
@@ -157,7 +157,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
         switch (_partsCategory)
         {
             //バンパー
-            case 0:
+            case (int)partsCategory.bumper:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_BUMPER))
                 {
                     ES2.Save("testbumper", DataKey.EQUIP_PARTS_NAME_BUMPER);
@@ -167,7 +167,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
                     Find(x => x.GetComponent<PartsStats>()._partsID == ES2.Load<string>(DataKey.EQUIP_PARTS_NAME_BUMPER));
                 break;
             //ボディ
-            case 1:
+            case (int)partsCategory.body:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_BODY))
                 {
                     ES2.Save("testbody", DataKey.EQUIP_PARTS_NAME_BODY);
@@ -176,7 +176,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
                     Find(x => x.GetComponent<PartsStats>()._partsID == ES2.Load<string>(DataKey.EQUIP_PARTS_NAME_BODY));
                 break;
             //シャフト
-            case 2:
+            case (int)partsCategory.shaft:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_SHAFT))
                 {
                     ES2.Save("testshaft", DataKey.EQUIP_PARTS_NAME_SHAFT);
@@ -195,7 +195,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
         switch (_partsCategory)
         {
             //バンパー
-            case 0:
+            case (int)partsCategory.bumper:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_BUMPER))
                 {
                     ES2.Save("testbumper", DataKey.EQUIP_PARTS_NAME_BUMPER);
@@ -210,7 +210,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
                 }
                 break;
             //ボディ
-            case 1:
+            case (int)partsCategory.body:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_BODY))
                 {
                     ES2.Save("testbody", DataKey.EQUIP_PARTS_NAME_BODY);
@@ -225,7 +225,7 @@ public class PartsButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
                 }
                 break;
             //シャフト
-            case 2:
+            case (int)partsCategory.shaft:
                 if (!ES2.Exists(DataKey.EQUIP_PARTS_NAME_SHAFT))
                 {
                     ES2.Save("testshaft", DataKey.EQUIP_PARTS_NAME_SHAFT);
