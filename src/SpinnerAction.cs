@@ -127,9 +127,9 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
             }
             // Delivered as an event, so every DamageAction on the other object receives it. Power
             // is divided by 100: power 80 on a normal hit sends 0.4.
-            ExecuteEvents.Execute<DamageAction>(col.gameObject, null,delegate (DamageAction SpinnerAction, BaseEventData eventData)
+            ExecuteEvents.Execute<DamageAction>(col.gameObject, null,delegate (DamageAction target, BaseEventData eventData)
             {
-                SpinnerAction.OnDamage(attackPower / 100.0f * _attackPowerRate, _mySpeedVector, attackVector, col);
+                target.OnDamage(attackPower / 100.0f * _attackPowerRate, _mySpeedVector, attackVector, col);
             });
             AddBattleScore(9);
         }
@@ -209,9 +209,9 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
                 float attackPower = _mySpinnerStats._power * 1.5f;
                 GameObject effect = Instantiate(Resources.Load("Effect_Critical"), col.contacts[0].point, Quaternion.identity) as GameObject;
                 effect.transform.LookAt(col.transform);
-                ExecuteEvents.Execute<DamageAction>(col.gameObject, null, delegate (DamageAction SpinnerAction, BaseEventData eventData)
+                ExecuteEvents.Execute<DamageAction>(col.gameObject, null, delegate (DamageAction target, BaseEventData eventData)
                 {
-                    SpinnerAction.OnDamage(attackPower / 100.0f * _attackPowerRate, _mySpeedVector.normalized, attackVector.normalized,col);
+                    target.OnDamage(attackPower / 100.0f * _attackPowerRate, _mySpeedVector.normalized, attackVector.normalized,col);
                 });
                 Instantiate(Resources.Load("Effect_HitFire"), col.contacts[0].point, Quaternion.identity);
                 _stayTime = 0;
@@ -220,9 +220,9 @@ public class SpinnerAction : MonoBehaviour,DamageAction{
             else
             {
                 float attackPower = _mySpinnerStats._power * 2.0f * Time.deltaTime * Time.timeScale;
-                ExecuteEvents.Execute<DamageAction>(col.gameObject, null, delegate (DamageAction SpinnerAction, BaseEventData eventData)
+                ExecuteEvents.Execute<DamageAction>(col.gameObject, null, delegate (DamageAction target, BaseEventData eventData)
                 {
-                    SpinnerAction.OnDamage(attackPower / 100.0f * _attackPowerRate, Vector3.zero, Vector3.zero, col);
+                    target.OnDamage(attackPower / 100.0f * _attackPowerRate, Vector3.zero, Vector3.zero, col);
                 });
                 AddBattleScore(1);
             }
